@@ -230,7 +230,7 @@ namespace FlashV1
                 {
                     // Session["mapp"] is set only when a row is found. Otherwise it stays null and
                     // the query runs again on the next call.
-                    OleDbDataReader dr = OleHelper.ExecuteReader(conn, CommandType.Text, "select top 1 * from Site_Info where forum='galvavan'");
+                    OleDbDataReader dr = OleHelper.ExecuteReader(conn, CommandType.Text, "select top 1 * from Site_Info where forum='kling'");
                     if (dr.Read())
                     {
                         System.Web.HttpContext.Current.Session["mapp"] = dr["mapptitle"].ToString();

@@ -26,7 +26,7 @@ namespace FlashV1.Bask
             {
                 dbd = new DBDOF_Ole(form1, GetType());
             }
-            if (!dbd.Read("forum='galvavan'"))
+            if (!dbd.Read("forum='kling'"))
             {
                 Utility.ErrorHandler.ErrTarget.SaveExceptionToLog(dbd.Ex);
                 JsStr = JsShow.GetShow("读取数据错误.");

@@ -10,7 +10,7 @@ using Utility.UBB;
 using Utility.File;
 using Utility.Common;
 using Utility.Other;
-using Utility.ErrorHandler;
+using static Utility.ErrorHandler;
 using Utility.Security;
 
 namespace FlashV1.Bask

@@ -28,7 +28,7 @@ namespace FlashV1.Bask
             {
                 dbd = new Utility.FrameW.DBDOF_Ole(form1, GetType());
             }
-            if (!dbd.Read("forum='galvavan'"))
+            if (!dbd.Read("forum='kling'"))
             {
                 Utility.ErrorHandler.ErrTarget.SaveExceptionToLog(dbd.Ex);
                 JsStr = Utility.Other.JsShow.GetShow("读取数据错误.");
@@ -40,7 +40,7 @@ namespace FlashV1.Bask
             {
                 dbd = new Utility.FrameW.DBDOF_Ole(form1, GetType());
             }
-            if (!dbd.Save("forum='galvavan'"))
+            if (!dbd.Save("forum='kling'"))
             {
                 Utility.ErrorHandler.ErrTarget.SaveExceptionToLog(dbd.Ex);
                 JsStr = Utility.Other.JsShow.GetShow("保存数据错误.");

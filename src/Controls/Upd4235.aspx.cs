@@ -38,7 +38,7 @@ namespace FlashV1.Controls
                 }
                 using (OleDbConnection conn = new OleDbConnection(OleHelper.ConnectionString))
                 {
-                    if (OleHelper.ExecuteScalar(conn, CommandType.Text, "select allowupd from Site_Info where forum='forum'").Equals(false))
+                    if (OleHelper.ExecuteScalar(conn, CommandType.Text, "select allowupd from Site_Info where forum='kling'").Equals(false))
                     {
                         Response.StatusCode = 500;
                         Response.Write("Closed the upload file.");

@@ -91,7 +91,7 @@ namespace FlashV1.Bask.Service
             page = page.Replace("$cname", cname);//替换cname
             page = page.Replace("<%=id %>", dr["id"].ToString());
             page = page.Replace("<%=aname %>", dr["name"].ToString());
-            string mapp = OleHelper.ExecuteScalar(conn, CommandType.Text, "select [mapptitle] from Site_Info where forum='galvavan'").ToString();
+            string mapp = OleHelper.ExecuteScalar(conn, CommandType.Text, "select [mapptitle] from Site_Info where forum='kling'").ToString();
             page = page.Replace("<%=mapp %>", mapp);//替换mapp
             page = page.Replace("$mapp", mapp);//替换mapp
             page = page.Replace("<%# GetDown(Eval(\"url\").ToString()) %>", GetDown(dr["url"].ToString()));
