@@ -37,7 +37,7 @@ http {
     root $site;
     location = / { rewrite ^ /Index.aspx last; }
     location ~* \.(html?|shtml|css|js|jpe?g|gif|png|txt)\$ { ssi on; }
-    location / { include /etc/nginx/fastcgi_params; fastcgi_param PATH_INFO ""; fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name; fastcgi_pass unix:$run/site.sock; }
+    location / { include /etc/nginx/fastcgi_params; fastcgi_param PATH_INFO ""; fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name; fastcgi_pass unix:$run/site.sock; fastcgi_buffering off; }
   }
   server {
     listen 127.0.0.1:$updport;

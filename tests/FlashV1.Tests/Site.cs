@@ -89,7 +89,8 @@ namespace FlashV1.Tests
             foreach (string f in Directory.GetFiles(from))
                 if (!f.EndsWith(".mdb") && !f.EndsWith(".log")) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
             foreach (string d in Directory.GetDirectories(from))
-                if (Path.GetFileName(d) != "obj") Copy(d, Path.Combine(to, Path.GetFileName(d)));
+                if (new DirectoryInfo(d).LinkTarget is string link) Directory.CreateSymbolicLink(Path.Combine(to, Path.GetFileName(d)), link);
+                else if (Path.GetFileName(d) != "obj") Copy(d, Path.Combine(to, Path.GetFileName(d)));
         }
 
         private static int FreePort()
@@ -144,7 +145,7 @@ namespace FlashV1.Tests
             var form = new MultipartFormDataContent();
             var values = Regex.Matches(Page, "<input[^>]*type=\"hidden\"[^>]*>").Select(m => m.Value)
                 .Select(i => (Name: Attr(i, "name"), Value: WebUtility.HtmlDecode(Attr(i, "value"))))
-                .Where(f => f.Name != null && !fields.Any(g => g.Name == f.Name)).ToList();
+                .Where(f => f.Name != null && !fields.Any(g => g.Name == f.Name) && !(button.StartsWith("$") && f.Name == "__EVENTTARGET")).ToList();
             values.AddRange(fields);
             if (button.StartsWith("$")) values.Add(("__EVENTTARGET", button.Substring(1)));
             else values.Add((button, button));
