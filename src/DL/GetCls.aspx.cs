@@ -114,11 +114,10 @@ namespace FlashV1.DL
                     if (RowCount % PSize > 0)
                         Pcount++;
 
-                    // The inner query takes the first Pindex*PSize rows in the chosen order. The
-                    // outer query keeps PSize of them and lists them by id. Page 3 takes the top
-                    // 60, and 20 of them are shown.
-                    string sql1 = "select top " + PSize + " * from (select top " + Pindex * PSize +
-                        " * from k_FileData where " + wh + " " + od1 + ") order by id";
+                    // The inner query takes the ids of the earlier pages in the chosen order; the
+                    // outer query lists the next PSize rows in that order. Page 3 skips 40 rows.
+                    string sql1 = "select top " + PSize + " * from k_FileData where " + wh + " and id not in (select top " + (Pindex - 1) * PSize +
+                        " id from k_FileData where " + wh + " " + od1 + ") " + od1;
 
                     rp_file.DataSource = OleHelper.ExecuteDataView(conn, CommandType.Text, sql1);
                     rp_file.DataBind();
