@@ -32,12 +32,12 @@ VALUES ('kling', 'http://127.0.0.1:8080/', '动漫下载', '动漫下载站', '�
   '<div id="head"><h1>$name</h1><asp:Repeater ID="rphead" runat="server"><ItemTemplate><a href="/DL/getcls.aspx?id=<%# Eval("id") %>"><%# Eval("name") %></a> </ItemTemplate></asp:Repeater></div>',
   '<div id="search">$announce</div>',
   '<div id="links"><asp:Repeater ID="rplinks1" runat="server"><ItemTemplate><a href="<%# Eval("url") %>"><img src="<%# Eval("pic") %>" alt="<%# Eval("title") %>"/></a> </ItemTemplate></asp:Repeater><br/><asp:Repeater ID="rplinks" runat="server"><ItemTemplate><a href="<%# Eval("url") %>"><%# Eval("title") %></a> </ItemTemplate></asp:Repeater></div>',
-  '<div id="foot"><a href="/ircmd/list/aboutus.shtml">关于我们</a> | <a href="/ircmd/list/contactus.shtml">联系我们</a> | <a href="/ircmd/list/mapp.shtml">网站地图</a> | <a href="/ircmd/list/adv.shtml">广告合作</a> | <a href="/ircmd/list/law.shtml">法律声明</a><br/>$bian $email</div>',
+  '<div id="foot"><a href="/IRCmd/list/aboutus.shtml">关于我们</a> | <a href="/IRCmd/list/contactus.shtml">联系我们</a> | <a href="/IRCmd/list/mapp.shtml">网站地图</a> | <a href="/IRCmd/list/adv.shtml">广告合作</a> | <a href="/IRCmd/list/law.shtml">法律声明</a><br/>$bian $email</div>',
   '<div id="top"><a href="/index.shtml">首页</a> | <a href="/IRCmd/list/update.shtml">每日更新</a></div>',
   '<div id="head"><h1>$name</h1><asp:Repeater ID="rphead" runat="server"><ItemTemplate><a href="/dl/class_<%# Eval("id") %>_1.shtml"><%# Eval("name") %></a> </ItemTemplate></asp:Repeater></div>',
   '<div id="search">$announce</div>',
   '<div id="links"><asp:Repeater ID="rplinks1" runat="server"><ItemTemplate><a href="<%# Eval("url") %>"><img src="<%# Eval("pic") %>" alt="<%# Eval("title") %>"/></a> </ItemTemplate></asp:Repeater><br/><asp:Repeater ID="rplinks" runat="server"><ItemTemplate><a href="<%# Eval("url") %>"><%# Eval("title") %></a> </ItemTemplate></asp:Repeater></div>',
-  '<div id="foot"><a href="/ircmd/list/aboutus.shtml">关于我们</a> | <a href="/ircmd/list/contactus.shtml">联系我们</a> | <a href="/ircmd/list/mapp.shtml">网站地图</a> | <a href="/ircmd/list/adv.shtml">广告合作</a> | <a href="/ircmd/list/law.shtml">法律声明</a><br/>$bian $email</div>');
+  '<div id="foot"><a href="/IRCmd/list/aboutus.shtml">关于我们</a> | <a href="/IRCmd/list/contactus.shtml">联系我们</a> | <a href="/IRCmd/list/mapp.shtml">网站地图</a> | <a href="/IRCmd/list/adv.shtml">广告合作</a> | <a href="/IRCmd/list/law.shtml">法律声明</a><br/>$bian $email</div>');
 INSERT INTO k_hotKeys (id, keys, recmd, hot, hot1, keyshtml, recmdhtml, hothtml, hot1html) VALUES (1,
   '<div id="hotkeys">热门搜索：动漫 下载</div>',
   '<div id="recmd">推荐：<asp:Repeater ID="rp" runat="server"><ItemTemplate><a href="/DL/FList.aspx?id=<%# Eval("id") %>"><%# Eval("title") %></a> </ItemTemplate></asp:Repeater></div>',

@@ -117,7 +117,7 @@ namespace FlashV1.Bask
             page = page.Replace("$title", dr["title"].ToString());
             page = page.Replace("<%=keys %>", global.AddKeys(dr["keys"].ToString()));
             page = page.Replace("<%=desc %>", global.AddDesc(dr["des"].ToString()));
-            page = page.Replace("<%=date %>", global.AddDate(string.Format("{0:yyyy-MM-ddThh:mmzzz}", DateTime.Now)));
+            page = page.Replace("<%=date %>", global.AddDate(string.Format("{0:yyyy-MM-ddTHH:mmzzz}", DateTime.Now)));
             page = page.Replace("<%=mapp %>", dr["mapptitle"].ToString());
         }
 

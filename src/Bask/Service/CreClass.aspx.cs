@@ -95,7 +95,7 @@ namespace FlashV1.Bask.Service
                         ReadTemplate();
                         GetClassInfo(conn, kid);
                         flg = "1";
-                        dic["rp_file"] = "select top "+PSize+" * from (select top " + kpage * PSize + " * from k_FileData where  kid=" + kid + " order by id desc) order by id";
+                        dic["rp_file"] = "select top "+PSize+" * from k_FileData where kid=" + kid + " and id not in (select top " + (kpage - 1) * PSize + " id from k_FileData where kid=" + kid + " order by id desc) order by id desc";
                         page = MatchRepeaterOle.GetMatchPage(conn, page, dic);
                         page = page.Replace("$page", kpage.ToString());
                         page = page.Replace("<%=PgNo %>", GetPageNo(kpage, kid, flg));
