@@ -80,17 +80,17 @@ namespace Utility.Other.Files
     }
 
     /// <summary>
-    /// Edits the site's web.config.
+    /// Edits the site's web.config through the configuration API. Mono restarts the application at once
+    /// when web.config is written as a plain file, aborting the request that wrote it; a save through
+    /// the API doesn't restart it, so the running application is handed the new values too.
     /// </summary>
     public class ConfigOperator
     {
-        private readonly System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-        private readonly string path;
+        private readonly System.Configuration.Configuration file = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration("~");
+        private readonly System.Configuration.Configuration running = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(HttpRuntime.AppDomainAppVirtualPath);
 
         public ConfigOperator(ConfigType type)
         {
-            path = HttpRuntime.AppDomainAppPath + "web.config";
-            doc.Load(path);
         }
 
         /// <summary>
@@ -98,20 +98,23 @@ namespace Utility.Other.Files
         /// </summary>
         public void SetConnectionString(string name, string value)
         {
-            System.Xml.XmlElement list = (System.Xml.XmlElement)doc.SelectSingleNode("/configuration/connectionStrings");
-            System.Xml.XmlElement add = (System.Xml.XmlElement)list.SelectSingleNode("add[@name='" + name + "']");
-            if (add == null)
-            {
-                add = doc.CreateElement("add");
-                add.SetAttribute("name", name);
-                list.AppendChild(add);
-            }
-            add.SetAttribute("connectionString", value);
+            SetConnectionString(file, name, value);
         }
 
         public void Save()
         {
-            doc.Save(path);
+            file.Save();
+            foreach (System.Configuration.ConnectionStringSettings s in file.ConnectionStrings.ConnectionStrings)
+                SetConnectionString(running, s.Name, s.ConnectionString);
+        }
+
+        private static void SetConnectionString(System.Configuration.Configuration config, string name, string value)
+        {
+            System.Configuration.ConnectionStringSettings add = config.ConnectionStrings.ConnectionStrings[name];
+            if (add == null)
+                config.ConnectionStrings.ConnectionStrings.Add(new System.Configuration.ConnectionStringSettings(name, value));
+            else if (add.ConnectionString != value)
+                add.ConnectionString = value;
         }
     }
 }
