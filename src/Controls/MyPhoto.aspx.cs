@@ -80,6 +80,16 @@ namespace FlashV1.Controls
                     if (this.Pindex == 1)
                         Pcount = 0;
                     OleDbParameter[] parameters = new OleDbParameter[7];
+                    parameters[0] = new OleDbParameter("@tbname", "UpdateFiles");
+                    parameters[1] = new OleDbParameter("@strWhere", getWhere());
+                    parameters[2] = new OleDbParameter("@strOrder", getOrder());
+                    parameters[3] = new OleDbParameter("@PageSize", PSize);
+                    parameters[4] = new OleDbParameter("@PageIndex", Pindex);
+                    PagedDataSource pds = new PagedDataSource { AllowPaging = true, PageSize = PSize, CurrentPageIndex = Pindex - 1,
+                        DataSource = OleHelper.ExecuteDataView(conn, CommandType.Text, "select * from " + parameters[0].Value + " where" + parameters[1].Value + parameters[2].Value) };
+                    parameters[5] = new OleDbParameter("@PageCount", pds.PageCount);
+                    parameters[6] = new OleDbParameter("@Status", 1);
+                    rplist.DataSource = pds;
                     rplist.DataBind();
 
                     if (parameters[6].Value.Equals(1))

@@ -117,7 +117,7 @@ namespace FlashV1.Controls
                 updir += stryearmonth; //获取上传目录
                 //检查上传目录是否存在 
                 if (!Directory.Exists(updir))
-                    Directory.CreateDirectory(updir);
+                    Directory.CreateDirectory(updir.Replace('\\', '/')); // Mono's MONO_IOMAP maps backslashes for files, not here
                 updir += '\\';//物理目录
                 HttpPostedFile file = Request.Files["Filedata"];
                 string filename = file.FileName; //上传文件物理路径

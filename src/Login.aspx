@@ -1,0 +1,1 @@
+../stubs/member/Login.aspx
