@@ -29,8 +29,6 @@ namespace FlashV1.Tests
                 "type=\"checkbox\" name=\"(?<n>[^\"]*)\" (?<v>checked)", "<select name=\"(?<n>[^\"]*)\"(?:(?!</select>).)*?selected=\"selected\" value=\"(?<v>[^\"]*)\"" }
                 .SelectMany(r => Regex.Matches(c.Page, r, RegexOptions.Singleline)).Select(m => (Name: m.Groups["n"].Value, Value: WebUtility.HtmlDecode(m.Groups["v"].Value)))
                 .Where(f => !fields.Any(g => g.Name == f.Name)).Concat(fields).Where(f => f.Value != null).ToArray();
-            // Client.Post would send this beside its own __EVENTTARGET, making a target no control has.
-            if (button.StartsWith("$")) c.Page = c.Page.Replace("name=\"__EVENTTARGET\"", "");
             return c.Post(button, form);
         }
 

@@ -19,9 +19,7 @@ namespace FlashV1.Tests
             return site.Sql($"select id from k_FileData where name='{name}';");
         }
 
-        /// <summary>Clicks a LinkButton; the target goes in as a field, as the page's own empty
-        /// __EVENTTARGET would otherwise be sent beside it.</summary>
-        private static void Click(Client c, string text) => c.Post("none", ("__EVENTTARGET", c.LinkTarget(text).Substring(1)));
+        private static void Click(Client c, string text) => c.Post(c.LinkTarget(text));
 
         [Fact]
         public void FlistADMAddsWithZeroSidAndIrcmdThenEdits()

@@ -18,9 +18,9 @@ namespace FlashV1.Tests
         private static string T(int id) => $">文件{id}<";
         private const string Cls = "/Bask/Service/CreClass.aspx", Fl = "/Bask/Service/CreFlist.ashx";
 
-        // Clicks the newest row's link (Client.Post("$x") also sends the empty __EVENTTARGET).
+        // Clicks the newest row's link.
         private static string Click(Client c, string text) =>
-            c.Post("click", ("__EVENTTARGET", c.LinkTarget(text, Regex.Matches(c.Page, "\\)\">" + text + "<").Count - 1).Substring(1)));
+            c.Post(c.LinkTarget(text, Regex.Matches(c.Page, "\\)\">" + text + "<").Count - 1));
 
         // A new category holding count new files, all marked generated.
         private (int Kid, int[] Ids) Files(string cname, int count)
