@@ -1,5 +1,5 @@
 <%-- Stand-in for the member sign-in of the larger member program (/Login.aspx, /login.aspx?url=),
-     which is not part of this site: a member's name (account.username) signs that member in
+     which is not part of this site: a member's name signs that member in
      (Session["act"], read by Controls/MyPhoto.aspx and Upd4235.aspx) and returns to url, else to
      MyPhoto. No password; it makes no admin and passes no check of the back office.
      src/Login.aspx and src/login.aspx are symlinks to this file. --%>
