@@ -1,5 +1,5 @@
 -- The site's database (an Access database on Windows, reached through OLE DB). On this machine the
--- Jet stand-in in stubs/OleDb reads it as SQLite: serve.sh makes flash.mdb from this file when missing.
+-- Jet stand-in in stubs/OleDb reads it as SQLite: start.sh makes flash.mdb from this file when missing.
 -- Yes/No columns are BIT, Date/Time columns DATETIME.
 CREATE TABLE Site_Info (id INTEGER PRIMARY KEY, forum TEXT, url TEXT, mapptitle TEXT, title TEXT, keys TEXT, des TEXT,
   corp TEXT, bian TEXT, webemail TEXT, announce TEXT, countjs TEXT, allowupd BIT DEFAULT 1, allowreg BIT DEFAULT 1, isstatic BIT DEFAULT 0,

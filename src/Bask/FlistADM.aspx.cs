@@ -190,6 +190,12 @@ namespace FlashV1.Bask
                 }
                 JsStr = JsShow.GetShow("修改完成.");
             }
+            // The download pages show ubbhtml, the HTML of the UBB text stored in ubb; Save has
+            // written id.Text into the row's id.
+            using (OleDbConnection conn = new OleDbConnection(OleHelper.ConnectionString))
+            {
+                OleHelper.ExecuteNonQuery(conn, CommandType.Text, "update k_FileData set ubbhtml=? where id=?", new OleDbParameter("@ubbhtml", Ubb.Decode(ubb.InnerText)), new OleDbParameter("@id", id.Text));
+            }
         }
     }
 }

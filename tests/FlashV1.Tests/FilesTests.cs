@@ -29,14 +29,18 @@ namespace FlashV1.Tests
             c.SignIn();
             string id = Add(c, "5101", "c1add", ("ubb$editor_textarea", "[b]说明[/b] it's"), ("url", "http://x/c1.zip"));
             Assert.Equal("5101|0|0|[b]说明[/b] it`s|http://x/c1.zip", site.Sql($"select kid,sid,ircmd,ubb,url from k_FileData where id={id};"));
+            c.Get("/DL/FList.aspx?id=" + id);
+            Assert.Contains("<b>说明</b> it`s", c.Page);
 
             c.Get("/Bask/FlistADM.aspx?id=" + id);
             Assert.Contains("<option selected=\"selected\" value=\"5101\">", c.Page);
             Assert.Contains("<option value=\"5201\">C1类型</option>", c.Page);
             Assert.Contains("[b]说明[/b] it&#39;s</textarea>", c.Page);
-            c.Post("Button1", ("kid", "5101"), ("tid", "5201"), ("sid", "5201"), ("title", "C1改过"), ("ircmd", "3"), ("cre", "1"));
+            c.Post("Button1", ("kid", "5101"), ("tid", "5201"), ("sid", "5201"), ("title", "C1改过"), ("ircmd", "3"), ("cre", "1"), ("ubb$editor_textarea", "[i]改过[/i]"));
             Assert.Contains("修改完成", c.Page);
-            Assert.Equal("5201|C1改过|3|0|c1add|[b]说明[/b] it`s", site.Sql($"select sid,title,ircmd,cre,name,ubb from k_FileData where id={id};"));
+            Assert.Equal("5201|C1改过|3|0|c1add|[i]改过[/i]", site.Sql($"select sid,title,ircmd,cre,name,ubb from k_FileData where id={id};"));
+            c.Get("/DL/FList.aspx?id=" + id);
+            Assert.Contains("<i>改过</i>", c.Page);
         }
 
         [Fact]
