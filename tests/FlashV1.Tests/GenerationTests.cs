@@ -132,7 +132,7 @@ namespace FlashV1.Tests
             var (k1, f) = Files("末类甲", 2);
             var (k2, g) = Files("末类乙", 2);
             site.Sql($"update Site_Cre set kid={k1}, kpage=0;");
-            var c = new Client(site);
+            var c = Admin();
             Assert.Equal($"生成类别{k1}，第1页完成.", c.Get(Cls));
             Assert.Equal($"生成类别{k2}，第1页完成.", c.Get(Cls));
             Assert.Equal("生成完成", c.Get(Cls));
@@ -154,13 +154,13 @@ namespace FlashV1.Tests
             string n = site.Sql("select max(id) from k_FileData where title='C2新文件'");
             // f[1]'s category is missing: it is marked 2 and counted, and the next request goes on.
             site.Sql($"update k_FileData set cre=1; update k_FileData set cre=0 where id>={f[0]}; update k_FileData set kid=-1 where id={f[1]};");
-            Assert.Equal($"生成{n}页完成.还剩余3条", c.Get(Fl));
-            Assert.Equal($"生成{f[1]}页错误.还剩余2条", c.Get(Fl));
-            Assert.Equal($"生成{f[0]}页完成.还剩余1条", c.Get(Fl));
+            Assert.Equal($"生成{n}页完成.还剩余2条", c.Get(Fl));
+            Assert.Equal($"生成{f[1]}页错误.还剩余1条", c.Get(Fl));
+            Assert.Equal($"生成{f[0]}页完成.还剩余0条", c.Get(Fl));
             Assert.Equal("1|2|1", site.Sql($"select group_concat(cre,'|') from (select cre from k_FileData where id>={f[0]} order by id desc)"));
             Has(Fetch($"/dl/list/f_{n}.shtml"), "<title>C2新文件 - 文件页类 - 动漫下载</title>", "新简介", "旋风下载(2)", $"/dl/class_{kid}_1.shtml");
             Assert.Equal("生成完成", c.Get(Fl));
-            Assert.EndsWith($"还剩余{site.Sql("select count(*) from k_FileData")}条", c.Get(Fl + "?d=new"));
+            Assert.EndsWith($"还剩余{int.Parse(site.Sql("select count(*) from k_FileData")) - 1}条", c.Get(Fl + "?d=new"));
         }
 
         [Fact]
@@ -169,6 +169,15 @@ namespace FlashV1.Tests
             var anon = new Client(site);
             anon.Get("/Bask/CreGetCls.aspx");
             Assert.EndsWith("/Bask/login.aspx", anon.Path);
+            // the services themselves run for the back office's sign-in only
+            site.Sql("insert into k_FileData(id,kid,title,name,cre) select ifnull(max(id),0)+1,0,'匿名文件','匿名',1 from k_FileData; update Site_Cre set kid=-5, kpage=3;");
+            string state = site.Sql("select group_concat(cre) from k_FileData; select kid||'|'||kpage from Site_Cre;");
+            foreach (string service in new[] { Cls, Fl, Cls + "?d=new", Fl + "?d=new" })
+            {
+                anon.Get(service);
+                Assert.EndsWith("login.aspx", anon.Path);
+            }
+            Assert.Equal(state, site.Sql("select group_concat(cre) from k_FileData; select kid||'|'||kpage from Site_Cre;"));
             var c = Admin();
             foreach (var (page, service) in new[] { ("CreGetCls.aspx", "Service/CreClass.aspx"), ("CreFlist.aspx", "Service/CreFlist.ashx") })
                 Has(c.Get("/Bask/" + page), "<span id=\"lbl_top\"></span>", $"'{service}'", "生成完成");

@@ -17,6 +17,11 @@ namespace FlashV1.Tests
         [Fact]
         public void UpdatesCountsThenImportsTheNewerFilesOneByOneUntilDone()
         {
+            // without the back office's sign-in the service is not run
+            var anon = new Client(site);
+            anon.Get("/Bask/Service/Update.aspx");
+            Assert.EndsWith("login.aspx", anon.Path);
+            Assert.Equal("0", site.Sql("select count(*) from k_FileData where id>9000"));
             var c = new Client(site);
             c.SignIn();
             string page = c.Get("/Bask/Updates.aspx");
@@ -52,6 +57,7 @@ namespace FlashV1.Tests
             try
             {
                 var c = new Client(site);
+                c.SignIn();
                 Assert.Equal("检查更新数据失败.", c.Get("/Bask/Service/Update.aspx?d=chk"));
                 Assert.Equal("更新错误", c.Get("/Bask/Service/Update.aspx"));
                 Assert.Equal(rows, site.Sql("select count(*) from k_FileData"));

@@ -31,6 +31,7 @@ namespace FlashV1.Bask.Service
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            @global.CheckBask();
             string od = Request.QueryString["d"];
             if (!IsPostBack)
             {

@@ -16,12 +16,13 @@ using Utility.UBB;
 
 namespace FlashV1.Bask.Service
 {
-    public partial class CreFlist : System.Web.UI.Page
+    public partial class CreFlist : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
     {
         Dictionary<string, string> dic = new Dictionary<string, string>();
         private string page = "";
         protected void Page_Load(object sender, EventArgs e)
         {
+            @global.CheckBask();
             string flag = Request.QueryString["d"];
             if (!IsPostBack)
             {
@@ -49,7 +50,8 @@ namespace FlashV1.Bask.Service
                     ReadTemplate();
 
                     dic["rp_file"] = "select top 1 * from k_FileData where id=" + gid;
-                    retobj = OleHelper.ExecuteScalar(conn, CommandType.Text, "select count(*) from k_FileData where cre=0");
+                    // Less the row being generated: it leaves cre=0 below, done or not.
+                    retobj = Convert.ToInt32(OleHelper.ExecuteScalar(conn, CommandType.Text, "select count(*) from k_FileData where cre=0")) - 1;
                     string retstr = "未执行";
                     try
                     {

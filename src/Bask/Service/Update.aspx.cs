@@ -25,6 +25,7 @@ namespace FlashV1.Bask.Service
         Dictionary<string, string> dic = new Dictionary<string, string>();
         protected void Page_Load(object sender, EventArgs e)
         {
+            @global.CheckBask();
             string od = Request.QueryString["d"];
             if (!IsPostBack)
             {
