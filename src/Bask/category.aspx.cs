@@ -70,7 +70,7 @@ namespace FlashV1.Bask
             {
                 dbd = new Utility.FrameW.DBDOF_Ole(form1, GetType());
             }
-            if (!dbd.Save("id=" + id.Text))
+            if (!dbd.Save("id=?", new OleDbParameter("@id", id.Text)))
             {
                 Utility.ErrorHandler.ErrTarget.SaveExceptionToLog(dbd.Ex);
                 JsStr = Utility.Other.JsShow.GetShow("保存数据错误.");

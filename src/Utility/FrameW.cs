@@ -59,16 +59,16 @@ namespace Utility.FrameW
         }
 
         /// <summary>
-        /// Updates the rows matching where from the controls.
+        /// Updates the rows matching where from the controls; whereValues fill the ?s of where.
         /// </summary>
-        public bool Save(string where)
+        public bool Save(string where, params OleDbParameter[] whereValues)
         {
             List<string> sets = new List<string>();
             foreach (DataColumn c in fields.Values)
             {
                 sets.Add("[" + c.ColumnName + "]=?");
             }
-            return Execute("update [" + table + "] set " + string.Join(",", sets.ToArray()) + " where " + where, false);
+            return Execute("update [" + table + "] set " + string.Join(",", sets.ToArray()) + " where " + where, false, whereValues);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace Utility.FrameW
         /// </summary>
         public bool Insert()
         {
-            return Execute(null, true);
+            return Execute(null, true, new OleDbParameter[0]);
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Utility.FrameW
             }
         }
 
-        private bool Execute(string sql, bool skipEmpty)
+        private bool Execute(string sql, bool skipEmpty, OleDbParameter[] whereValues)
         {
             try
             {
@@ -111,6 +111,7 @@ namespace Utility.FrameW
                 {
                     sql = "insert into [" + table + "](" + string.Join(",", names.ToArray()) + ") values(" + string.Join(",", values.ConvertAll(v => "?").ToArray()) + ")";
                 }
+                values.AddRange(whereValues);
                 using (OleDbConnection conn = new OleDbConnection(OleHelper.ConnectionString))
                 {
                     OleHelper.ExecuteNonQuery(conn, CommandType.Text, sql, values.ToArray());
