@@ -31,10 +31,20 @@ namespace FlashV1.Install
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            if (System.IO.File.Exists(Server.MapPath(step4.LockFile)))
+            {
+                JsStr = JsShow.GetShow("已经安装，重新安装请先删除" + step4.LockFile + ".");
+                return;
+            }
             try
             {
                 //数据源 
                 string ConnectionString = GetSql();
+                // Tested before web.config is saved, so a wrong path leaves the site's database as it was.
+                using (OleDbConnection conn = new OleDbConnection(ConnectionString))
+                {
+                    OleHelper.ExecuteDataTable(conn, CommandType.Text, "select top 1 * from Site_Info", new OleDbParameter[0]);
+                }
                 try
                 {
                     ConfigOperator config = new ConfigOperator(ConfigType.AppSettings);
@@ -46,10 +56,6 @@ namespace FlashV1.Install
                     ErrorHandler.ErrTarget.SaveExceptionToLog(ex);
                     JsStr = JsShow.GetShow("修改web.config失败，请设置可写入权限.");
                     return;
-                }
-                using (OleDbConnection conn = new OleDbConnection(ConnectionString))
-                {
-                    OleHelper.ExecuteDataTable(conn, CommandType.Text, "select top 1 * from Site_Info", new OleDbParameter[0]);
                 }
 
                 JsStr = JsShow.GetShow("连接成功.");

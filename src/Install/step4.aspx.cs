@@ -20,6 +20,8 @@ namespace FlashV1.Install
         protected Button Button1;
 
         protected string JsStr = "";
+        // Written once the admin account is set: step3 and step4 then change nothing until it is deleted.
+        internal const string LockFile = "/App_Data/install.lock";
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -28,6 +30,11 @@ namespace FlashV1.Install
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            if (System.IO.File.Exists(Server.MapPath(LockFile)))
+            {
+                JsStr = JsShow.GetShow("已经安装，重新安装请先删除" + LockFile + ".");
+                return;
+            }
             try
             {
                 using (OleDbConnection conn = new OleDbConnection(OleHelper.ConnectionString))
@@ -35,6 +42,8 @@ namespace FlashV1.Install
 
                     OleHelper.ExecuteNonQuery(conn, CommandType.Text, "update [Nav_Account] set [username]=?,[password]=?", new OleDbParameter[] { new OleDbParameter("@username", txt_user.Text.Trim()), new OleDbParameter("@password", txt_pwd.Text.Trim()) });
                 }
+                System.IO.File.WriteAllText(Server.MapPath(LockFile), DateTime.Now.ToString());
+                Session["install"] = txt_user.Text.Trim();
                 JsStr = JsShow.GetShow("创建用户成功.");
             }
             catch (Exception ex)

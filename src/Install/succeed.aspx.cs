@@ -19,7 +19,8 @@ namespace FlashV1.Install
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!IsPostBack)
+            // Only the session that has just set the account in step4 is shown it.
+            if (!IsPostBack && Session["install"] != null)
             {
                 LoadData();
             }

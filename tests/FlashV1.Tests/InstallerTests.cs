@@ -38,6 +38,18 @@ namespace FlashV1.Tests
             Assert.Contains("管理员用户名：站长甲", done);
             Assert.Contains("管理员密码：pw4417", done);
 
+            // setup is over: another visitor is shown no account, and step3 and step4 change nothing
+            string config = File.ReadAllText(Path.Combine(site.Root, "web.config"));
+            var other = new Client(site);
+            Assert.DoesNotContain("pw4417", other.Get("/Install/succeed.aspx"));
+            other.Get("/Install/step4.aspx");
+            Assert.Contains("已经安装，重新安装请先删除/App_Data/install.lock.", other.Post("Button1", ("txt_user", "乙"), ("txt_pwd", "pw2")));
+            Assert.EndsWith("/Install/step4.aspx", other.Path);
+            Assert.Equal("站长甲|pw4417", site.Sql("attach '" + Path.Combine(site.Root, "App_Data", "setup.mdb") + "' as s; select username, password from s.Nav_Account;"));
+            other.Get("/Install/step3.aspx");
+            Assert.Contains("已经安装", other.Post("Button1", ("txt_name", "/App_Data/flash.mdb")));
+            Assert.Equal(config, File.ReadAllText(Path.Combine(site.Root, "web.config")));
+
             // the running site took up the new database at once: the old one keeps its account, and
             // the session signed in before step3 is still there (no restart)
             Assert.Equal("admin|admin", site.Sql("select username, password from Nav_Account;"));

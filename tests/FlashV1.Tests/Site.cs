@@ -87,7 +87,7 @@ namespace FlashV1.Tests
         {
             Directory.CreateDirectory(to);
             foreach (string f in Directory.GetFiles(from))
-                if (!f.EndsWith(".mdb") && !f.EndsWith(".log")) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+                if (!f.EndsWith(".mdb") && !f.EndsWith(".log") && !f.EndsWith(".lock")) File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
             foreach (string d in Directory.GetDirectories(from))
                 if (new DirectoryInfo(d).LinkTarget is string link) Directory.CreateSymbolicLink(Path.Combine(to, Path.GetFileName(d)), link);
                 else if (Path.GetFileName(d) != "obj") Copy(d, Path.Combine(to, Path.GetFileName(d)));
