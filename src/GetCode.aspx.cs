@@ -136,6 +136,7 @@ namespace FlashV1
                     // Glyphs sit 20 px apart, less than the 22.5 px allowed each, which leaves
                     // spare width at the right. They are placed at a random height of 0 to 19 px.
                     graphics.DrawString(code[i].ToString(), font, brushItems[random.Next(brushItems.Length)], (float)(i * 20), (float)(random.Next(20)));
+                    font.Dispose();
                 }
                 Random r = new Random();
                 double n = r.NextDouble();
@@ -154,9 +155,11 @@ namespace FlashV1
                 // Amplitude 2 to 5 px and phase 2 to 3 radians. These values reach TwistImage.
                 b1 = random.Next(2, 6);
                 b2 = random.Next(2, 4);
-                // Distorts along X. The bitmap field now refers to the twisted copy, and the
-                // finally block disposes that copy.
-                bitmap = TwistImage(bitmap, true, b1, b2);
+                // Distorts along X. The source is released, bitmap now refers to the twisted
+                // copy, and the finally block disposes that copy.
+                Bitmap source = bitmap;
+                bitmap = TwistImage(source, true, b1, b2);
+                source.Dispose();
 
                 // The image is buffered in memory and sent as JPEG with the response cleared
                 // first, so no page markup is mixed into the image bytes.
@@ -167,8 +170,9 @@ namespace FlashV1
                 Response.BinaryWrite(ms.ToArray());
                 Response.Flush();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Utility.ErrorHandler.ErrTarget.SaveExceptionToLog(ex);
             }
             finally
             {
@@ -228,7 +232,7 @@ namespace FlashV1
 
         string NUM = "0123456789";
         string STR = "ABCDEFGHIJKLMNOPQRSTUWXYZabcdefghijklmnopqrstuwxyz";
-        string STR1 = "的一是在不了有和人这中大为上个国我以要他时来用们生到作地于出就分对成会可主发年动同工也能下过子说产种面而方后多定行学法所民得经十三之进着等部度家电力里如水化高自二理起小物现实加量都两体制机当使点从业本去把性好应开它合还因由其些然前外天政四日那社义事平形相全表间样与关各重新线内数正心反你明看原又么利比或但质气第向道命此变条只没结解问意建月公无系军很情者最立代想已通并提直题党程展五果料象员革位入常文总次品式活设及管特件长求老头基资边流路级少图山统接知较将组见计别她手角期根论运农指几九区强放决西被干做必战先回则任取据处队南给色光门即保治北造百规热领七海口东导器压志世金增争济阶油思术极交受联什认六共权收证改清己美再采转更单风切打白教速花带安场身车例真务具万每目至达走积示议声报斗完类八离华名确才科张信马节话米整空元况今集温传土许步群广石记需段研界拉林律叫且究观越织装影算低持音众书布复容儿须际商非验连断深难近矿千周委素技备半办青省列习响约支般史感劳便团往酸历市克何除消构府称太准精值号率族维划选标写存候毛亲快效斯院查江型眼王按格养易置派层片始却专状育厂京识适属圆包火住调满县局照参红细引听该铁价严 ";
+        string STR1 = "的一是在不了有和人这中大为上个国我以要他时来用们生到作地于出就分对成会可主发年动同工也能下过子说产种面而方后多定行学法所民得经十三之进着等部度家电力里如水化高自二理起小物现实加量都两体制机当使点从业本去把性好应开它合还因由其些然前外天政四日那社义事平形相全表间样与关各重新线内数正心反你明看原又么利比或但质气第向道命此变条只没结解问意建月公无系军很情者最立代想已通并提直题党程展五果料象员革位入常文总次品式活设及管特件长求老头基资边流路级少图山统接知较将组见计别她手角期根论运农指几九区强放决西被干做必战先回则任取据处队南给色光门即保治北造百规热领七海口东导器压志世金增争济阶油思术极交受联什认六共权收证改清己美再采转更单风切打白教速花带安场身车例真务具万每目至达走积示议声报斗完类八离华名确才科张信马节话米整空元况今集温传土许步群广石记需段研界拉林律叫且究观越织装影算低持音众书布复容儿须际商非验连断深难近矿千周委素技备半办青省列习响约支般史感劳便团往酸历市克何除消构府称太准精值号率族维划选标写存候毛亲快效斯院查江型眼王按格养易置派层片始却专状育厂京识适属圆包火住调满县局照参红细引听该铁价严";
         String[] fontItems = new String[] { "宋体", "华文中宋", "华文宋体", "仿宋_GB2312", "黑体" };
         Brush[] brushItems = new Brush[]
             {

@@ -92,11 +92,13 @@ namespace FlashV1.Bask
                     page = MatchRepeaterOle.GetMatchPage(conn, page, dic);
 
                     // Overwrites the whole file (append is false) and writes UTF-8 without a BOM.
-                    StreamWriter sw = new StreamWriter(
-                        Server.MapPath("/index.shtml"), false, Encode.NoBom_UTF8);
-                    sw.Write(page);
-                    sw.Flush();
-                    sw.Close();
+                    using (StreamWriter sw = new StreamWriter(
+                        Server.MapPath("/index.shtml"), false, Encode.NoBom_UTF8))
+                    {
+                        sw.Write(page);
+                        sw.Flush();
+                        sw.Close();
+                    }
                     JsStr = JsShow.GetShow("生成首页index.shtml完成");
                     lbl_index.Text = "生成完成";
                 }
@@ -126,10 +128,12 @@ namespace FlashV1.Bask
         /// </summary>
         private void ReadTemplate()
         {
-            StreamReader sr = new StreamReader(
-                Server.MapPath("/Template/index.html"), System.Text.Encoding.UTF8);
-            page = sr.ReadToEnd();
-            sr.Close();
+            using (StreamReader sr = new StreamReader(
+                Server.MapPath("/Template/index.html"), System.Text.Encoding.UTF8))
+            {
+                page = sr.ReadToEnd();
+                sr.Close();
+            }
         }
         
 

@@ -85,7 +85,7 @@ namespace FlashV1.Bask
                     OleHelper.ExecuteNonQuery(conn, CommandType.Text, "update Sys_Ip_Error set errcount=0,dtime='" + d + "' where ip='" + ip + "'", new OleDbParameter[0]);
                     OleHelper.ExecuteNonQuery(conn, CommandType.Text, "update Nav_Account set lgtimes=lgtimes+1,lastip='" + ip + "',lasttime=now() where username=?", new OleDbParameter[] { new OleDbParameter("@username", uname) });
                     JsStr = Utility.Other.JsShow.GetShow("登录成功");
-                    JsStr = Utility.Other.JsShow.GetRun("location.href='Console.html';");
+                    JsStr += Utility.Other.JsShow.GetRun("location.href='Console.html';");
 
                 }
             }

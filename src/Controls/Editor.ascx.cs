@@ -22,7 +22,7 @@ namespace FlashV1.Controls
         }
 
         public bool Enabled { get; set; }
-        public bool Visible { get; set; }
+        public override bool Visible { get { return base.Visible; } set { base.Visible = value; } }
         protected string AppPath = global.AppPath;
         protected void Page_Load(object sender, EventArgs e)
         {
