@@ -56,8 +56,8 @@ namespace FlashV1.Bask.Service
                     }
                     int t = DateTime.Now.DayOfYear;
                     string pwd = Encryption.HashPassword(t.ToString(), "md5");
-                    KX66V1 veldetia = new KX66V1();
-                    string xml = veldetia.GetUpdXml("", "", pwd, id);
+                    KX66V1 service = new KX66V1();
+                    string xml = service.GetUpdXml("", "", pwd, id);
                     if (string.IsNullOrEmpty(xml))
                     {
                         Response.Write("更新完毕");
@@ -158,8 +158,8 @@ namespace FlashV1.Bask.Service
                     }
                     int t = DateTime.Now.DayOfYear;
                     string pwd = Encryption.HashPassword(t.ToString(), "md5");
-                    KX66V1 veldetia = new KX66V1();
-                    string xml = veldetia.GetUpdNums("", "", pwd, id);
+                    KX66V1 service = new KX66V1();
+                    string xml = service.GetUpdNums("", "", pwd, id);
                     Response.Write("共有"+xml+"条数据更新.");
                 }
             }
