@@ -16,8 +16,8 @@ namespace FlashV1
 {
     public class GetCode : System.Web.UI.Page
     {
-        private const double pi = 3.1415926535897932384626433832795;
-        private const double pi2 = 6.283185307179586476925286766559;
+        private const double pi = Math.PI;
+        private const double pi2 = 2 * Math.PI;
         /// <summary>
         /// One shared generator is used for every request. It picks the code characters, while
         /// System.Random is used only for the drawing.
@@ -62,8 +62,6 @@ namespace FlashV1
         /// </summary>
         private String GetRand(int min, int max)
         {
-            Random r = new Random();
-            r.Next();
             switch (ConfigurationManager.AppSettings["codeType"].ToString())
             {
                 case "num":
@@ -116,10 +114,7 @@ namespace FlashV1
             {
                 Random random = new Random();
                 graphics.Clear(Color.White);
-                random.Next(0, fontItems.Length);
                 Font font;
-                int k = random.Next(0, brushItems.Length);
-                Brush brush = brushItems[k];
 
                 //画颜色
                 for (int i = 0; i < 30; i++)
@@ -135,26 +130,12 @@ namespace FlashV1
                     font = new Font(fontItems[random.Next(fontItems.Length)], ff, FontStyle.Regular);
                     // Glyphs sit 20 px apart, less than the 22.5 px allowed each, which leaves
                     // spare width at the right. They are placed at a random height of 0 to 19 px.
-                    graphics.DrawString(code[i].ToString(), font, brushItems[random.Next(brushItems.Length)], (float)(i * 20), (float)(random.Next(20)));
+                    graphics.DrawString(code[i].ToString(), font, brushItems[random.Next(brushItems.Length)], i * 20, random.Next(20));
                     font.Dispose();
                 }
-                Random r = new Random();
-                double n = r.NextDouble();
-                int b1, b2;
-                if (n > 0.9)
-                {
-                    b1 = 0;
-                    b2 = 0;
-                }
-                else
-                {
-                    Random r1 = new Random();
-                    b1 = Convert.ToInt32(r1.NextDouble() * 3);
-                    b2 = Convert.ToInt32(r1.NextDouble() * 2);
-                }
-                // Amplitude 2 to 5 px and phase 2 to 3 radians. These values reach TwistImage.
-                b1 = random.Next(2, 6);
-                b2 = random.Next(2, 4);
+                // Amplitude 2 to 5 px and phase 2 to 3 radians.
+                int b1 = random.Next(2, 6);
+                int b2 = random.Next(2, 4);
                 // Distorts along X. The source is released, bitmap now refers to the twisted
                 // copy, and the finally block disposes that copy.
                 Bitmap source = bitmap;
@@ -199,7 +180,7 @@ namespace FlashV1
             graph.FillRectangle(new SolidBrush(Color.White), 0, 0, destBmp.Width, destBmp.Height);
             graph.Dispose();
 
-            double dBaseAxisLen = bxdir ? (double)destBmp.Height : (double)destBmp.Width;
+            double dBaseAxisLen = bxdir ? destBmp.Height : destBmp.Width;
 
             for (int i = 0; i < destBmp.Width; i++)
             {
@@ -208,7 +189,7 @@ namespace FlashV1
                     double dx = 0;
                     // One full sine period spans the base axis. With bxdir and a height of 45, row
                     // 0 maps to 0 radians and row 45 would map to 2π.
-                    dx = bxdir ? (pi2 * (double)j) / dBaseAxisLen : (pi2 * (double)i) / dBaseAxisLen;
+                    dx = bxdir ? pi2 * j / dBaseAxisLen : pi2 * i / dBaseAxisLen;
                     dx += dphase;
                     double dy = Math.Sin(dx);
                     //取得当前点的颜色 
