@@ -114,14 +114,11 @@ namespace FlashV1.Controls
         private string getWhere()
         {
             id = ddl.SelectedValue;
-            string strWhere = " uname='" + Session["act"] + "' and picgroup=" + id;
-            return strWhere;
+            return " uname='" + Session["act"] + "' and picgroup=" + id;
         }
         private string getOrder()
         {
-            string atxt = " order by id desc";
-
-            return atxt;
+            return " order by id desc";
         }
 
 

@@ -90,8 +90,7 @@ namespace FlashV1.DL
         /// </summary>
         protected string GetDown(string url)
         {
-            string furl = url;
-            string[] str = furl.Split('|');
+            string[] str = url.Split('|');
             sb.Length = 0;
             string strf1="", strf2="", strf3="";
 

@@ -118,8 +118,7 @@ namespace FlashV1.Bask.Service
 
                 i++;
             }
-           string r2 = "<br/>【迅雷下载】<br/>" + r1 + "【快车下载】<br/>" + flashget + "【QQ旋风下载】<br/>" + qqdown;
-            return r2;
+            return "<br/>【迅雷下载】<br/>" + r1 + "【快车下载】<br/>" + flashget + "【QQ旋风下载】<br/>" + qqdown;
         }
         private void DoNew()
         {
