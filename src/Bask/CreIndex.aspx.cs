@@ -96,8 +96,6 @@ namespace FlashV1.Bask
                         Server.MapPath("/index.shtml"), false, Encode.NoBom_UTF8))
                     {
                         sw.Write(page);
-                        sw.Flush();
-                        sw.Close();
                     }
                     JsStr = JsShow.GetShow("生成首页index.shtml完成");
                     lbl_index.Text = "生成完成";
@@ -132,7 +130,6 @@ namespace FlashV1.Bask
                 Server.MapPath("/Template/index.html"), System.Text.Encoding.UTF8))
             {
                 page = sr.ReadToEnd();
-                sr.Close();
             }
         }
         
