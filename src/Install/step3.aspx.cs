@@ -31,11 +31,9 @@ namespace FlashV1.Install
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            if (System.IO.File.Exists(Server.MapPath(step4.LockFile)))
-            {
-                JsStr = JsShow.GetShow("已经安装，重新安装请先删除" + step4.LockFile + ".");
+            JsStr = step4.InstalledAlert(Server);
+            if (JsStr != "")
                 return;
-            }
             try
             {
                 //数据源 

@@ -23,6 +23,14 @@ namespace FlashV1.Install
         // Written once the admin account is set: step3 and step4 then change nothing until it is deleted.
         internal const string LockFile = "/App_Data/install.lock";
 
+        /// <summary>
+        /// The alert that refuses setup once LockFile exists, else "".
+        /// </summary>
+        internal static string InstalledAlert(HttpServerUtility server)
+        {
+            return System.IO.File.Exists(server.MapPath(LockFile)) ? JsShow.GetShow("已经安装，重新安装请先删除" + LockFile + ".") : "";
+        }
+
         protected void Page_Load(object sender, EventArgs e)
         {
 
@@ -30,11 +38,9 @@ namespace FlashV1.Install
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            if (System.IO.File.Exists(Server.MapPath(LockFile)))
-            {
-                JsStr = JsShow.GetShow("已经安装，重新安装请先删除" + LockFile + ".");
+            JsStr = InstalledAlert(Server);
+            if (JsStr != "")
                 return;
-            }
             try
             {
                 using (OleDbConnection conn = new OleDbConnection(OleHelper.ConnectionString))
